@@ -55,8 +55,8 @@ public class NeonContentHandler : ContentHandler
         }
         else
         {
-            // Applies an owned colour without writing CarColor. The saved choice changes only in
-            // RefreshAfterPurchase.
+            // An owned colour is applied and saved as soon as it is picked.
+            PlayerPrefs.SetInt("CarColor" + PlayerPrefs.GetInt("SelectedVehicleNum"), cNum);
             RefreshColors(cNum);
         }
     }

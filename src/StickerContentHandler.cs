@@ -88,6 +88,7 @@ public class StickerContentHandler : ContentHandler
         // Saves by LockController id, which must equal the child index for InitContent to reselect
         // it.
         PlayerPrefs.SetInt("CarStickers" + selectedCar, o.GetComponent<LockController>().id);
+        changeSticker(o.GetComponent<LockController>().id);
         int carSticker = PlayerPrefs.GetInt("CarStickers" + selectedCar); 
         Debug.Log("carNum " + selectedCar + " StickerNum " + carSticker);
     }

@@ -14,7 +14,7 @@ public class TranslationController : MonoBehaviour
     public GameObject TranslationBar;
 
     
-    void OnEnble() {
+    void OnEnable() {
         ChangeLanguageTo("EN");
         ResetLanguages();
 
