@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TuningColorManager : MonoBehaviour
+{
+    public static bool isOnActiveCallCarColor;
+}
