@@ -69,7 +69,7 @@ namespace UnityEngine
             timers.Add((c, method, Time.time + delay));
         }
 
-        /// <summary>Calls Awake and OnEnable on what became active in the hierarchy, OnDisable on what stopped.</summary>
+        /// <summary>Calls Awake and OnEnable on what became active in the hierarchy.</summary>
         internal static void Refresh(GameObject g)
         {
             if (!running) return;
@@ -82,10 +82,9 @@ namespace UnityEngine
                     if (!c.awoken) { c.awoken = true; Send(c, "Awake"); }
                     if (c.live) Send(c, "OnEnable");
                 }
-                else if (!active && c.live)
+                else if (!active)
                 {
                     c.live = false;
-                    Send(c, "OnDisable");
                 }
             }
         }
