@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An item list of the colour screen. SelectionMenu calls it on the parent list of the tapped item.
+/// An item list (neon colours, stickers). SelectionMenu calls it on the parent list of the tapped item.
 /// </summary>
 public abstract class ContentHandler : MonoBehaviour
 {
