@@ -12,7 +12,7 @@ public class SettingController : MonoBehaviour
 	{
 		// Only active sources present at Start are captured. Sources added later keep their own
 		// volume.
-		audioSourceArr =(AudioSource[]) FindObjectsOfType (typeof(AudioSource));
+		audioSourceArr = FindObjectsOfType<AudioSource>();
 		SOn.SetActive (false);
 		SOff.SetActive (false);
 

@@ -105,14 +105,6 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.All<T>(true).ToArray();
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            Object[] found = Engine.All<Object>(true).Where(type.IsInstanceOfType).ToArray();
-            Array typed = Array.CreateInstance(type, found.Length);
-            Array.Copy(found, typed, found.Length);
-            return (Object[])typed;
-        }
-
         public override string ToString() => name + " (" + GetType().FullName + ")";
     }
 
