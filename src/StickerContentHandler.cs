@@ -14,9 +14,9 @@ public class StickerContentHandler : ContentHandler
     public void changeSticker(int index)
     {
         int selectedCar = PlayerPrefs.GetInt("SelectedVehicleNum");
-        VehicleController selectedCarConttroller = sMenu.mmGarage.CarArr[selectedCar].GetComponent<VehicleController>();
-        GameObject stickerOne = selectedCarConttroller.stickerPointOne;
-        GameObject stickerTwo = selectedCarConttroller.stickerPointTwo;
+        VehicleController selectedCarController = sMenu.mmGarage.CarArr[selectedCar].GetComponent<VehicleController>();
+        GameObject stickerOne = selectedCarController.stickerPointOne;
+        GameObject stickerTwo = selectedCarController.stickerPointTwo;
         stickerOne.SetActive(true);
         stickerTwo.SetActive(true);
         // Both sticker points always show the same sprite, so index must be within stickerArray.
@@ -44,10 +44,9 @@ public class StickerContentHandler : ContentHandler
 
     public void StickerSelect(int tnum)
     {
-        // selectedCar here holds the saved sticker number, so tapping the current sticker again is
-        // ignored.
-        int selectedCar = PlayerPrefs.GetInt("CarStickers" + PlayerPrefs.GetInt("SelectedVehicleNum"));
-        if (tnum != selectedCar)
+        // Tapping the current sticker again is ignored.
+        int carSticker = PlayerPrefs.GetInt("CarStickers" + PlayerPrefs.GetInt("SelectedVehicleNum"));
+        if (tnum != carSticker)
         {
             StickerLockController(transform.GetChild(tnum).gameObject, tnum);
         }
