@@ -59,7 +59,7 @@ public class SelectionMenu : MonoBehaviour
         ColorObjects.SetActive(false);
         VehicleSelCamera.SetActive(false);
         MMCamera.SetActive(true);
-        ResetDialouges();
+        ResetDialogues();
         ResetCoins();
     }
 
@@ -99,7 +99,7 @@ public class SelectionMenu : MonoBehaviour
 
     public void ResetValues() {
         ResetCoins();
-        ResetDialouges();
+        ResetDialogues();
     }
     
     /// <summary>
@@ -110,7 +110,7 @@ public class SelectionMenu : MonoBehaviour
         if (SelectedObjContent != null) {
             SelectedObjContent.GetComponent<ContentHandler>().RefreshIgnorePurchase();
         }
-        ResetDialouges();
+        ResetDialogues();
     }
 
     /// <summary>
@@ -120,11 +120,11 @@ public class SelectionMenu : MonoBehaviour
         if (SelectedObjContent != null) {
             SelectedObjContent.GetComponent<ContentHandler>().RefreshIgnorePurchase();
         }
-        ResetDialouges();
+        ResetDialogues();
     }
     
 
-    private void ResetDialouges(){
+    private void ResetDialogues(){
         if(PurchaseDialogue.activeSelf){
             PurchaseDialogue.SetActive(false);
         }

@@ -75,8 +75,8 @@ public class TranslationController : MonoBehaviour
 
     void ResetLanguages(){
         int soundNum = PlayerPrefs.GetInt("LanguageSound");
-        string textLangauge = PlayerPrefs.GetString("LanguageText");
-        ChangeLanguageTo(textLangauge);
+        string textLanguage = PlayerPrefs.GetString("LanguageText");
+        ChangeLanguageTo(textLanguage);
 
         // soundNum indexes a child of LanguageContentTrans, so it must be below that child count.
         LanguageContentTrans.GetChild(soundNum).gameObject.GetComponent<Toggle>().isOn = true;
