@@ -322,8 +322,8 @@ public class SelectionMenu : MonoBehaviour
         mobileJoystick.SetActive(true);
         // Copies the marker's local position to the worker's local position, and the marker's
         // local angles to the worker's world rotation.
-        Worker.transform.localPosition = new Vector3(workerColorSelectionPosition.transform.localPosition.x, workerColorSelectionPosition.transform.localPosition.y, workerColorSelectionPosition.transform.localPosition.z);
-        Worker.transform.eulerAngles = new Vector3(workerColorSelectionPosition.transform.localEulerAngles.x, workerColorSelectionPosition.transform.localEulerAngles.y, workerColorSelectionPosition.transform.localEulerAngles.z);
+        Worker.transform.localPosition = workerColorSelectionPosition.localPosition;
+        Worker.transform.eulerAngles = workerColorSelectionPosition.localEulerAngles;
         Debug.Log("in worker color selection" + Worker.transform.eulerAngles);
 
     }
@@ -332,9 +332,9 @@ public class SelectionMenu : MonoBehaviour
         Debug.Log("in worker vehicle selection" + workerVehicleSelectionPosition);
         WorkerCamera.SetActive(true);
         Worker.SetActive(true);
-        Worker.transform.localPosition = new Vector3(workerVehicleSelectionPosition.transform.localPosition.x, workerVehicleSelectionPosition.transform.localPosition.y, workerVehicleSelectionPosition.transform.localPosition.z);
+        Worker.transform.localPosition = workerVehicleSelectionPosition.localPosition;
         mobileJoystick.SetActive(true);
-        Worker.transform.eulerAngles = new Vector3(workerVehicleSelectionPosition.transform.localEulerAngles.x, workerVehicleSelectionPosition.transform.localEulerAngles.y, workerVehicleSelectionPosition.transform.localEulerAngles.z);
+        Worker.transform.eulerAngles = workerVehicleSelectionPosition.localEulerAngles;
         Debug.Log("in worker vehicle selection" + Worker.transform.eulerAngles);
     }
 
